@@ -72,6 +72,7 @@ public class JobTests
 	static int Pref(string key) => PlayerPrefs.GetInt(key);
 	static bool Shown(string name) => GameObject.Find(name) != null;
 	static string Text(string name) => GameObject.Find(name).GetComponent<Text>().text;
+	static bool Locked(int level) => GameObject.Find("Level" + level).transform.Find("LockImage").gameObject.activeSelf;
 	static string Sprite(GameObject button) => button.GetComponent<Image>().sprite.name;
 
 	/// <summary>The panels shown under the canvas.</summary>
@@ -219,10 +220,10 @@ public class JobTests
 		Menu();
 		Type("MainMenuManager._PlayButton", "ModeSelectionManager._ModeButton 2");
 		Assert.Equal((false, true, false), (Shown("Level1-10Panel"), Shown("Level11-20Panel"), Shown("Level21-30Panel")));
-		Assert.False(GameObject.Find("Level16").transform.Find("LockImage").gameObject.activeSelf);
-		Assert.True(GameObject.Find("Level17").transform.Find("LockImage").gameObject.activeSelf);
+		Assert.False(Locked(16));
+		Assert.True(Locked(17));
 		Type("LevelSelectionManager._LevelUnlockButton 17");
-		Assert.Equal((1, false), (Pref("LEVEL-17"), GameObject.Find("Level17").transform.Find("LockImage").gameObject.activeSelf));
+		Assert.Equal((1, false), (Pref("LEVEL-17"), Locked(17)));
 		Type("LevelSelectionManager._LevelButton 16");
 		Assert.Equal((0, 16), (Pref("ENERGY"), Pref("SELECTEDLEVELINDEX")));
 		Assert.Equal(new[] { "LoadingPanel" }, Panels());

@@ -38,13 +38,13 @@ namespace UnityEngine
 				Load(load.name, load.mode, load.op);
 			}
 			foreach (var b in Live())
-				if (!b.started && b.gameObject.activeInHierarchy && b.enabled)
+				if (!b.started && b.isActiveAndEnabled)
 				{
 					b.started = true;
 					Call(b, "Start");
 				}
 			foreach (var b in Live())
-				if (b.started && b.gameObject.activeInHierarchy && b.enabled)
+				if (b.started && b.isActiveAndEnabled)
 					Call(b, "Update");
 			foreach (var r in routines.ToArray())
 				if (r.after < frame && Time.time >= r.until)

@@ -132,6 +132,7 @@ namespace UnityEngine
 	public class Behaviour : Component
 	{
 		public bool enabled { get; set; } = true;
+		public bool isActiveAndEnabled => enabled && gameObject.activeInHierarchy;
 		internal bool awoke, started;
 	}
 

@@ -469,13 +469,22 @@ public class GameManager : MonoBehaviour
         // Flag left for the next scene to read.
         PlayerPrefs.SetInt("NEXTBUTTONPRESSED", 1);
         var count = PlayerPrefs.GetInt("SELECTEDLEVELINDEX");
-        // Next order: 2-5, 12-15 and 22-25 step back by one; 1, 11, 21, 10 and 20 jump ahead by
-        // five (e.g. 10 goes to 15); all others advance by one.
-        if (PlayerPrefs.GetInt("SELECTEDLEVELINDEX").Equals(5) || (PlayerPrefs.GetInt("SELECTEDLEVELINDEX").Equals(4)) || (PlayerPrefs.GetInt("SELECTEDLEVELINDEX").Equals(3)) || (PlayerPrefs.GetInt("SELECTEDLEVELINDEX").Equals(2)) || (PlayerPrefs.GetInt("SELECTEDLEVELINDEX").Equals(15)) || (PlayerPrefs.GetInt("SELECTEDLEVELINDEX").Equals(14)) || (PlayerPrefs.GetInt("SELECTEDLEVELINDEX").Equals(13)) || (PlayerPrefs.GetInt("SELECTEDLEVELINDEX").Equals(12)) || (PlayerPrefs.GetInt("SELECTEDLEVELINDEX").Equals(25)) || (PlayerPrefs.GetInt("SELECTEDLEVELINDEX").Equals(24)) || (PlayerPrefs.GetInt("SELECTEDLEVELINDEX").Equals(23)) || (PlayerPrefs.GetInt("SELECTEDLEVELINDEX").Equals(22)))
+        // Next goes to the level that the completion unlocked: 5, 15 and 25 step back by three and
+        // 2, 12 and 22 ahead by three; 4, 14 and 24 step back by one; 1, 11 and 21 jump ahead by five;
+        // all others advance by one (e.g. 10 goes to 11, the first level of mode 2).
+        if (PlayerPrefs.GetInt("SELECTEDLEVELINDEX").Equals(5) || (PlayerPrefs.GetInt("SELECTEDLEVELINDEX").Equals(15)) || (PlayerPrefs.GetInt("SELECTEDLEVELINDEX").Equals(25)))
+        {
+            PlayerPrefs.SetInt("SELECTEDLEVELINDEX", count - 3);
+        }
+        else if (PlayerPrefs.GetInt("SELECTEDLEVELINDEX").Equals(2) || (PlayerPrefs.GetInt("SELECTEDLEVELINDEX").Equals(12)) || (PlayerPrefs.GetInt("SELECTEDLEVELINDEX").Equals(22)))
+        {
+            PlayerPrefs.SetInt("SELECTEDLEVELINDEX", count + 3);
+        }
+        else if (PlayerPrefs.GetInt("SELECTEDLEVELINDEX").Equals(4) || (PlayerPrefs.GetInt("SELECTEDLEVELINDEX").Equals(14)) || (PlayerPrefs.GetInt("SELECTEDLEVELINDEX").Equals(24)))
         {
             PlayerPrefs.SetInt("SELECTEDLEVELINDEX", count - 1);
         }
-        else if (PlayerPrefs.GetInt("SELECTEDLEVELINDEX").Equals(1) || (PlayerPrefs.GetInt("SELECTEDLEVELINDEX").Equals(11)) || (PlayerPrefs.GetInt("SELECTEDLEVELINDEX").Equals(21)) || (PlayerPrefs.GetInt("SELECTEDLEVELINDEX").Equals(10)) || (PlayerPrefs.GetInt("SELECTEDLEVELINDEX").Equals(20)))
+        else if (PlayerPrefs.GetInt("SELECTEDLEVELINDEX").Equals(1) || (PlayerPrefs.GetInt("SELECTEDLEVELINDEX").Equals(11)) || (PlayerPrefs.GetInt("SELECTEDLEVELINDEX").Equals(21)))
         {
             PlayerPrefs.SetInt("SELECTEDLEVELINDEX", count+5);
         }
@@ -483,6 +492,8 @@ public class GameManager : MonoBehaviour
         {
             PlayerPrefs.SetInt("SELECTEDLEVELINDEX", PlayerPrefs.GetInt("SELECTEDLEVELINDEX") + 1);
         }
+        // Levels 1-10 are mode 1, 11-20 mode 2 and 21-30 mode 3, which LevelLoadingManager reads.
+        PlayerPrefs.SetInt("SELECTEDMODEINDEX", (PlayerPrefs.GetInt("SELECTEDLEVELINDEX") - 1) / 10 + 1);
                     
             StartCoroutine(ShowLoading("Game"));
         

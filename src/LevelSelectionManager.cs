@@ -92,7 +92,6 @@ public class LevelSelectionManager : MonoBehaviour
         // opens instead.
         PlayerPrefs.SetInt("SELECTEDLEVELINDEX", index);
 
-        MusicController.Instance.PlayButtonSound();
         // Starting a level costs 5 energy. With less than 5, the shop opens and no energy is
         // spent.
         if (PlayerPrefs.GetInt("ENERGY")>=5)
@@ -114,14 +113,18 @@ public class LevelSelectionManager : MonoBehaviour
         
         
 
-        AndroidTool.single.CallAdEvent(AndroidToolEnum.VideoClick, IfUnlock);
-        if (ifUnlock)
+        // The ad calls back after the video has been watched, so the unlock is made in its callback.
+        AndroidTool.single.CallAdEvent(AndroidToolEnum.VideoClick, () =>
         {
-            PlayerPrefs.SetInt("LEVEL-" + index, 1);
-            levels[index - 1].transform.Find("LockImage").gameObject.SetActive(false);
-            // Reset after use, so one ad callback grants one unlock.
-            ifUnlock = false;
-        }
+            IfUnlock();
+            if (ifUnlock)
+            {
+                PlayerPrefs.SetInt("LEVEL-" + index, 1);
+                levels[index - 1].transform.Find("LockImage").gameObject.SetActive(false);
+                // Reset after use, so one ad callback grants one unlock.
+                ifUnlock = false;
+            }
+        });
     }
 
 

@@ -1,5 +1,6 @@
 // Stand-in for the Android bridge to the ad, privacy-page and customer-service SDKs: it prints what it
-// stands for, counts a rewarded video as watched and calls its callback, and quits the application.
+// stands for, counts a rewarded video as watched and calls its callback at the next frame, as the video ends
+// after the click, and quits the application.
 using UnityEngine;
 
 public enum AndroidToolEnum
@@ -18,7 +19,7 @@ public class AndroidTool
 	public void CallAdEvent(AndroidToolEnum adEvent, AdCallBack callBack)
 	{
 		Debug.Log("AndroidTool: rewarded video " + adEvent + " watched");
-		callBack();
+		Engine.NextFrame(() => callBack());
 	}
 
 	public void YinSiButton() => Debug.Log("AndroidTool: privacy page");

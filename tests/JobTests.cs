@@ -189,11 +189,12 @@ public class JobTests
 		PlayerPrefs.SetInt("PLAYERDEATH", 2);
 		PlayerPrefs.SetInt("TOTALHEADSHOTS", 4);
 		PlayerPrefs.SetInt("GUNSBOUGHT", 1);
+		PlayerPrefs.SetInt("ITEMSBOUGHT", 5);
 		PlayerPrefs.SetString("PLAYERNAME", "Ann");
 		Menu();
 		Type("MainMenuManager._ProfileButton");
 		Assert.Equal("Ann", GameObject.Find("NameInput").GetComponent<InputField>().text);
-		Assert.Equal(new[] { "3", "2", "4", "1" }, new[] { "Kills", "Deaths", "HeadShots", "GunsBought" }.Select(Text));
+		Assert.Equal(new[] { "3", "2", "4", "1", "5" }, new[] { "Kills", "Deaths", "HeadShots", "GunsBought", "ItemsBought" }.Select(Text));
 		Type("PlayerProfile._SetPlayerName Bo Lee");
 		Assert.Equal("Bo Lee", PlayerPrefs.GetString("PLAYERNAME"));
 		Type("MainMenuManager._SetPlayerName Cy");
@@ -330,13 +331,13 @@ public class JobTests
 	}
 
 	[Theory]
-	[InlineData(3, 2)]
-	[InlineData(10, 15)]
-	public void NextFollowsTheCodesOrder(int level, int next)
+	[InlineData(5, 2, "Level2", "0/3")]
+	[InlineData(10, 11, "Level1", "0/2")]
+	public void NextLoadsTheLevelThatTheCompletionUnlocked(int level, int next, string shown, string kills)
 	{
-		Level(1, level);
+		Complete(Level(1, level));
 		Type("GameManager._NextButton", "wait 0.25");
-		Assert.Equal(next, Pref("SELECTEDLEVELINDEX"));
+		Assert.Equal((next, 1, true, kills), (Pref("SELECTEDLEVELINDEX"), Pref("LEVEL-" + next), Shown(shown), Text("EnemyKilledText")));
 	}
 
 	[Fact]

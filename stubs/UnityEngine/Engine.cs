@@ -17,6 +17,7 @@ namespace UnityEngine
 
 		static readonly List<(string name, LoadSceneMode mode, AsyncOperation op)> loads = new List<(string, LoadSceneMode, AsyncOperation)>();
 		static readonly List<Routine> routines = new List<Routine>();
+		static readonly List<Action> later = new List<Action>();
 		static int frame;
 
 		class Routine
@@ -27,11 +28,22 @@ namespace UnityEngine
 			public int after;
 		}
 
-		/// <summary>One frame: time moves on, pending scene loads take effect, then Start, Update and coroutines.</summary>
+		/// <summary>Runs an action at the start of the next frame, as a platform plug-in's callback reaches the scripts.</summary>
+		public static void NextFrame(Action action) => later.Add(action);
+
+		/// <summary>
+		/// One frame: time moves on, callbacks queued by NextFrame run, pending scene loads take effect, then Start,
+		/// Update and coroutines.
+		/// </summary>
 		public static void Frame(float deltaTime)
 		{
 			frame++;
 			Time.time += deltaTime * Time.timeScale;
+			foreach (var action in later.ToArray())
+			{
+				later.Remove(action);
+				Guard(action);
+			}
 			foreach (var load in loads.ToArray())
 			{
 				loads.Remove(load);

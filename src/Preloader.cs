@@ -10,11 +10,11 @@ public class Preloader : MonoBehaviour
 	/// </summary>
 	void Start () 
 	{
-		Screen.sleepTimeout = (int) SleepTimeout.NeverSleep;
-		StartCoroutine(LoadManiMenu());	
+		Screen.sleepTimeout = SleepTimeout.NeverSleep;
+		StartCoroutine(LoadMainMenu());	
 	}
 
-	IEnumerator LoadManiMenu()
+	IEnumerator LoadMainMenu()
 	{
 		yield return new WaitForSeconds(1f);
         SceneManager.LoadScene("MainMenu");

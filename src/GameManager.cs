@@ -411,8 +411,7 @@ public class GameManager : MonoBehaviour
         
     }
     /// <summary>
-    /// Single-mode load replaces the current scenes, including the additive "Mode-1". Async
-    /// progress stops at 0.9 until activation, hence the division.
+    /// Single-mode load replaces the current scenes, including the additive "Mode-1".
     /// </summary>
     IEnumerator ShowLoading(string sceneName)
     {
@@ -422,8 +421,6 @@ public class GameManager : MonoBehaviour
 
         while (!operation.isDone)
         {
-            float progress = Mathf.Clamp01(operation.progress / .9f);
-
             yield return null;
         }
     }
@@ -468,25 +465,25 @@ public class GameManager : MonoBehaviour
 
         // Flag left for the next scene to read.
         PlayerPrefs.SetInt("NEXTBUTTONPRESSED", 1);
-        var count = PlayerPrefs.GetInt("SELECTEDLEVELINDEX");
+        var levelIndex = PlayerPrefs.GetInt("SELECTEDLEVELINDEX");
         // Next goes to the level that the completion unlocked: 5, 15 and 25 step back by three and
         // 2, 12 and 22 ahead by three; 4, 14 and 24 step back by one; 1, 11 and 21 jump ahead by five;
         // all others advance by one (e.g. 10 goes to 11, the first level of mode 2).
         if (PlayerPrefs.GetInt("SELECTEDLEVELINDEX").Equals(5) || (PlayerPrefs.GetInt("SELECTEDLEVELINDEX").Equals(15)) || (PlayerPrefs.GetInt("SELECTEDLEVELINDEX").Equals(25)))
         {
-            PlayerPrefs.SetInt("SELECTEDLEVELINDEX", count - 3);
+            PlayerPrefs.SetInt("SELECTEDLEVELINDEX", levelIndex - 3);
         }
         else if (PlayerPrefs.GetInt("SELECTEDLEVELINDEX").Equals(2) || (PlayerPrefs.GetInt("SELECTEDLEVELINDEX").Equals(12)) || (PlayerPrefs.GetInt("SELECTEDLEVELINDEX").Equals(22)))
         {
-            PlayerPrefs.SetInt("SELECTEDLEVELINDEX", count + 3);
+            PlayerPrefs.SetInt("SELECTEDLEVELINDEX", levelIndex + 3);
         }
         else if (PlayerPrefs.GetInt("SELECTEDLEVELINDEX").Equals(4) || (PlayerPrefs.GetInt("SELECTEDLEVELINDEX").Equals(14)) || (PlayerPrefs.GetInt("SELECTEDLEVELINDEX").Equals(24)))
         {
-            PlayerPrefs.SetInt("SELECTEDLEVELINDEX", count - 1);
+            PlayerPrefs.SetInt("SELECTEDLEVELINDEX", levelIndex - 1);
         }
         else if (PlayerPrefs.GetInt("SELECTEDLEVELINDEX").Equals(1) || (PlayerPrefs.GetInt("SELECTEDLEVELINDEX").Equals(11)) || (PlayerPrefs.GetInt("SELECTEDLEVELINDEX").Equals(21)))
         {
-            PlayerPrefs.SetInt("SELECTEDLEVELINDEX", count+5);
+            PlayerPrefs.SetInt("SELECTEDLEVELINDEX", levelIndex+5);
         }
         else
         {

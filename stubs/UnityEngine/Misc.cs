@@ -51,7 +51,6 @@ namespace UnityEngine
 	public static class Mathf
 	{
 		public static float Clamp(float value, float min, float max) => Math.Clamp(value, min, max);
-		public static float Clamp01(float value) => Math.Clamp(value, 0f, 1f);
 	}
 
 	public struct Vector2
